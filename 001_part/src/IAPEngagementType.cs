@@ -1,0 +1,7 @@
+public enum IAPEngagementType
+{
+    NONE,
+    OVERLAY,
+    END_CARD,
+    AUTOMATIC
+}
