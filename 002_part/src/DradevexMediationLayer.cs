@@ -93,7 +93,7 @@ public class DradevexMediationLayer : MonoBehaviour {
 					RefreshAdMob();
 				break;
 
-				case "mobusiads":
+				case "dradevexads":
 					RefreshDradevexAd();
 				break;
 				}

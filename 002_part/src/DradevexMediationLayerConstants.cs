@@ -47,7 +47,7 @@ public class DradevexMediationLayerConstants {
 	public const string JSON_EMPTY = "empty";
 	public const string JSON_AD_ADCOLONY = "adcolony";
 	public const string JSON_AD_ADMOB = "admob";
-	public const string JSON_AD_MOBUSIADS = "mobusiads";
+	public const string JSON_AD_MOBUSIADS = "dradevexads";
 	public const string JSON_AD_UNITYADS = "unityads";
 	public const string JSON_AD_VUNLGE = "vungle";
 	public const string TYPE_BANNER = "0";
