@@ -51,6 +51,15 @@ public class ConnectionGetScore : MonoBehaviour {
 		try{
 			var loadJsonDict = Json.Deserialize( response.text ) as Dictionary<string, object>;
 			string status = (string) loadJsonDict["status"];		
+
+			if( status.Equals("ok"))
+			{
+				scores.Clear();
+				foreach( Dictionary<string, object> row in (List<object>) loadJsonDict["ranking"])
+					scores.Add(row["nombre"]+"@"+row["points"]);
+				if( OnSucces != null)
+					OnSucces();
+			}
 		}catch{}
 	}
 }
