@@ -101,7 +101,7 @@ namespace UnityEngine
 	//---Plays the scene: every active object's behaviours, frame by frame; a download is waited for within its frame
 	public static class Engine
 	{
-		public const float FRAME = 1f / 30;
+		private const float FRAME = 1f / 30;
 		public static float time;
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 

@@ -8,10 +8,15 @@ public class MediationTests
 	private const string ACTIVITY = "com.unity3d.player.UnityPlayer.currentActivity";
 
 	//---The layer's object in the scene, its service out of reach: the built-in tables
-	private static DradevexMediationLayer Layer(string zone, int type)
+	private static DradevexMediationLayer NewLayer()
 	{
 		DradevexMediationLayer.instance = null;
-		DradevexMediationLayer layer = new GameObject("DradevexMediationLayer").AddComponent<DradevexMediationLayer>();
+		return new GameObject("DradevexMediationLayer").AddComponent<DradevexMediationLayer>();
+	}
+
+	private static DradevexMediationLayer Layer(string zone, int type)
+	{
+		DradevexMediationLayer layer = NewLayer();
 		layer.GetMediation(zone, type);
 		Engine.Play(0.1f);
 		return layer;
@@ -23,8 +28,7 @@ public class MediationTests
 		bool? initialized = null;
 		string log = Scene.Log(() =>
 		{
-			DradevexMediationLayer.instance = null;
-			new GameObject("DradevexMediationLayer").AddComponent<DradevexMediationLayer>().OnMediationSDKInit = i => initialized = i;
+			NewLayer().OnMediationSDKInit = i => initialized = i;
 			Engine.Play(0.1f);
 		});
 		Assert.True(DradevexMediationLayer.instance.IsInitiliazed());
@@ -37,8 +41,7 @@ public class MediationTests
 	public void ZoneGetsTheTableOfItsType()
 	{
 		string zoneReady = null;
-		DradevexMediationLayer.instance = null;
-		DradevexMediationLayer layer = new GameObject("DradevexMediationLayer").AddComponent<DradevexMediationLayer>();
+		DradevexMediationLayer layer = NewLayer();
 		layer.OnMediationAdsInit = (initialized, zone) => zoneReady = initialized + " " + zone;
 		layer.GetMediation("zone-setup", DradevexMediationLayerConstants.MEDIATION_FAKE_INTERSTITIAL);
 		Engine.Play(0.1f);
@@ -77,8 +80,7 @@ public class MediationTests
 	{
 		string log = Scene.Log(() =>
 		{
-			DradevexMediationLayer.instance = null;
-			DradevexMediationLayer layer = new GameObject("DradevexMediationLayer").AddComponent<DradevexMediationLayer>();
+			DradevexMediationLayer layer = NewLayer();
 			layer.SetLoggable(true);
 			layer.Show();
 		});
