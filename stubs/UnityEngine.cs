@@ -37,7 +37,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool started;
+		private bool started;
 		private readonly List<KeyValuePair<float, string>> invokes = new List<KeyValuePair<float, string>>();
 		private readonly List<IEnumerator> routines = new List<IEnumerator>();
 
@@ -102,7 +102,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		private const float FRAME = 1f / 30;
-		public static float time;
+		internal static float time;
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 
 		public static void Play(float seconds)
