@@ -97,6 +97,21 @@ public class MediationTests
 	}
 
 	[Fact]
+	public void OnIPhoneTheAndroidBridgeIsLeftAndAdMobShows()
+	{
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		string log = Scene.Log(() =>
+		{
+			DradevexMediationLayer layer = Layer("zone-iphone", DradevexMediationLayerConstants.MEDIATION_FAKE_BANNER);
+			layer.Show();
+			layer.DestroyBanners();
+		});
+		Application.platform = RuntimePlatform.Android;
+		Assert.DoesNotContain(BRIDGE, log);
+		Assert.Contains("AdMob banner shown", log);
+	}
+
+	[Fact]
 	public void BridgeCallsReachTheDradevexSdkWithTheirZone()
 	{
 		string log = Scene.Log(() =>

@@ -45,18 +45,41 @@ public class ServerTests : IClassFixture<ServerFixture>
 		Assert.Equal("2", PlayerPrefs.GetString(AntiFraud.ANTIFRAUD_EVENT_2, string.Empty));
 	}
 
-	[Fact]
-	public void SentScoreSavesTokenAndPositionAndShowsTheRanking()
+	//---The one ManagerButtons in the scene, with 8 rows
+	private static ManagerButtons Buttons()
 	{
+		GameObject.Destroy(GameObject.Find("ManagerButtons"));
 		GameObject managerButtons = new GameObject("ManagerButtons");
 		ManagerButtons buttons = managerButtons.AddComponent<ManagerButtons>();
 		buttons.bestScores = Enumerable.Range(0, 8).Select(i => Scene.Child(managerButtons, "Row" + i).AddComponent<UnityEngine.UI.Text>()).ToArray();
+		return buttons;
+	}
+
+	[Fact]
+	public void SentScoreSavesTokenAndPositionAndShowsTheRanking()
+	{
+		ManagerButtons buttons = Buttons();
 		DataManager.savedGames = new Game { NAME = "Ann", MAX_LVL_1 = 20, MAX_LVL_2 = 30 };
 		connection.SendData();
 		Engine.Play(0.1f);
 		Assert.NotEqual(string.Empty, DataManager.savedGames.TOKEN);
 		Assert.Equal(ConnectionScore.scores.IndexOf("Ann@30") + 1, DataManager.savedGames.position);
 		Assert.Equal(ConnectionScore.scores.Select(row => row.Replace('@', ' ')), buttons.bestScores.Select(row => row.text));
+	}
+
+	[Fact]
+	public void RankingOfFewerThanEightPlayersIsShown()
+	{
+		WebApplication empty = Server.Start(0);
+		string proxy = Environment.GetEnvironmentVariable("http_proxy");
+		Environment.SetEnvironmentVariable("http_proxy", empty.Urls.First());
+		ManagerButtons buttons = Buttons();
+		DataManager.savedGames = new Game { NAME = "Solo", MAX_LVL_1 = 5 };
+		connection.SendData();
+		Engine.Play(0.1f);
+		Environment.SetEnvironmentVariable("http_proxy", proxy);
+		empty.StopAsync().Wait();
+		Assert.Equal("Solo 5", buttons.bestScores[0].text);
 	}
 
 	[Theory]

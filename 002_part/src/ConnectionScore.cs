@@ -65,7 +65,7 @@ public class ConnectionScore : MonoBehaviour {
 				List<object> _scores = new List<object>();
 				_scores = (List<object>) loadJsonDict["ranking"];
 				scores.Clear();
-				for(int i =0; i<8; i++)
+				for(int i =0; i<8 && i<_scores.Count; i++)
 				{
 					object n,p;
 					((Dictionary<string, object>)_scores[i]).TryGetValue("nombre",out n);

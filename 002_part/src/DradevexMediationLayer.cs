@@ -158,7 +158,7 @@ public class DradevexMediationLayer : MonoBehaviour {
 	//---------------------------------------DradevexAds functions---------------------------------------
 	private void RefreshDradevexAd ()
 	{
-		if( Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
+		if( Application.platform == RuntimePlatform.Android)
 		{
 			DradevexAdSDK.LoadAd ( DradevexMediationLayerConstants.ANDROID_SDK_MOBUSIADS_INTERSTITIAL_ZONE_ID, 0);
 		}
@@ -244,7 +244,8 @@ public class DradevexMediationLayer : MonoBehaviour {
 		if( Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
 		{
 			AdMobAds.instance.hideBanner();
-			DradevexAdSDK.HideBanner(DradevexMediationLayerConstants.ANDROID_SDK_MOBUSIADS_BANNER_ZONE_ID);
+			if( Application.platform == RuntimePlatform.Android)
+				DradevexAdSDK.HideBanner(DradevexMediationLayerConstants.ANDROID_SDK_MOBUSIADS_BANNER_ZONE_ID);
 		}
 	}
 
@@ -368,12 +369,12 @@ public class DradevexMediationLayer : MonoBehaviour {
 				case DradevexMediationLayerConstants.JSON_AD_MOBUSIADS:
 					string dradevexBannerZone =  DradevexMediationLayerConstants.ANDROID_SDK_MOBUSIADS_BANNER_ZONE_ID;
 						string dradevexInterZone =  DradevexMediationLayerConstants.ANDROID_SDK_MOBUSIADS_INTERSTITIAL_ZONE_ID;
-					if (adType.Contains(DradevexMediationLayerConstants.TYPE_BANNER) )
+					if (Application.platform == RuntimePlatform.Android && adType.Contains(DradevexMediationLayerConstants.TYPE_BANNER) )
 					{
 						DradevexAdSDK.LoadAd(dradevexBannerZone,1);
 						return true;
 					}
-					else if (adType.Contains(DradevexMediationLayerConstants.TYPE_INTERSTITIAL) )
+					else if (Application.platform == RuntimePlatform.Android && adType.Contains(DradevexMediationLayerConstants.TYPE_INTERSTITIAL) )
 					{
 						DradevexAdSDK.showDradevexAd(dradevexInterZone);
 						return true;

@@ -1,5 +1,5 @@
 //---Stand-in for the scripts' server, apps.adservice.example: ranking (sdk/game.php) and anti-fraud
-//---postback (sdk/postback.php), kept in memory. Reached as an HTTP proxy on 127.0.0.1; anything else is not found.
+//---postback (sdk/postback.php), kept in memory; each started server has its own players. Reached as an HTTP proxy on 127.0.0.1; anything else is not found.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,6 @@ public static class Server
 {
 	private class Player { public string name; public int points; }
 
-	private static readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
 	public static readonly List<string> postbacks = new List<string>();
 
 	public static void Main(string[] args)
@@ -26,8 +25,9 @@ public static class Server
 		WebApplicationBuilder builder = WebApplication.CreateBuilder();
 		builder.Logging.ClearProviders();
 		WebApplication app = builder.Build();
+		Dictionary<string, Player> players = new Dictionary<string, Player>();
 		app.Urls.Add("http://127.0.0.1:" + port);
-		app.MapPost("/sdk/game.php", (HttpRequest request) => Game(request.Form));
+		app.MapPost("/sdk/game.php", (HttpRequest request) => Game(request.Form, players));
 		app.MapPost("/sdk/postback.php", (HttpRequest request) =>
 		{
 			lock (postbacks)
@@ -38,7 +38,7 @@ public static class Server
 		return app;
 	}
 
-	private static Dictionary<string, object> Game(IFormCollection form)
+	private static Dictionary<string, object> Game(IFormCollection form, Dictionary<string, Player> players)
 	{
 		lock (players)
 		{
