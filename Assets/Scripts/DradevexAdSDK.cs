@@ -34,14 +34,14 @@ public class DradevexAdSDK : MonoBehaviour
     [DllImport("__Internal", EntryPoint = "ShowDradevexBanner")]
     private static extern void ShowDradevexBanner();
 
-    public static void HideBanner(string zondeID)
+    public static void HideBanner(string zoneID)
     {
         AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         gate = new AndroidJavaClass("com.dradevex.adsmobusi.DradevexUnityBridge");
         currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(delegate
         {
-            gate.CallStatic("clear", currentActivity, zondeID);
+            gate.CallStatic("clear", currentActivity, zoneID);
         }));
     }
     public static void RefreshBanner(string zoneID)

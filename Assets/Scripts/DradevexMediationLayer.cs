@@ -114,10 +114,10 @@ public class DradevexMediationLayer : MonoBehaviour {
 		form.AddField("getConfig","1");
 		form.AddField("appId",app_ID);
 		WWW www = new WWW(DRADEVEX_MEDIATION_URL,form);
-		StartCoroutine( WaitForRequestGetSDSK( www ) );
+		StartCoroutine( WaitForRequestGetSDKS( www ) );
 	}
 
-	private IEnumerator WaitForRequestGetSDSK( WWW www )
+	private IEnumerator WaitForRequestGetSDKS( WWW www )
 	{
 		yield return www;
 		if (www.error == null)
