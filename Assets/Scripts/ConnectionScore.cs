@@ -62,8 +62,7 @@ public class ConnectionScore : MonoBehaviour {
 					DataManager.savedGames.TOKEN = (string) loadJsonDict["token"];
 				DataManager.savedGames.position = int.Parse((string) loadJsonDict["pos"]);
 
-				List<object> _scores = new List<object>();
-				_scores = (List<object>) loadJsonDict["ranking"];
+				List<object> _scores = (List<object>) loadJsonDict["ranking"];
 				scores.Clear();
 				for(int i =0; i<8 && i<_scores.Count; i++)
 				{

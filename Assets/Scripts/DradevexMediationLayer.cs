@@ -188,9 +188,9 @@ public class DradevexMediationLayer : MonoBehaviour {
 				ParseMediationJSON(DradevexMediationLayerConstants.MEDIATION_FAKE_ADS_BANNER);
 			}else if( fakeType == DradevexMediationLayerConstants.MEDIATION_FAKE_INTERSTITIAL){
 				ParseMediationJSON(DradevexMediationLayerConstants.MEDIATION_FAKE_ADS_INTERSTITIAL);
-			}else if( fakeType == RESPONSE_VIDEO_INCENT){
+			}else if( fakeType == DradevexMediationLayerConstants.MEDIATION_FAKE_VIDEO_INCENT){
 				ParseMediationJSON(DradevexMediationLayerConstants.MEDIATION_FAKE_ADS_VIDEO_INCENT);
-			}else if( fakeType == RESPONSE_VIDEO){
+			}else if( fakeType == DradevexMediationLayerConstants.MEDIATION_FAKE_VIDEO){
 				ParseMediationJSON(DradevexMediationLayerConstants.MEDIATION_FAKE_ADS_VIDEO);
 			}
 		}
@@ -371,7 +371,7 @@ public class DradevexMediationLayer : MonoBehaviour {
 						string dradevexInterZone =  DradevexMediationLayerConstants.ANDROID_SDK_MOBUSIADS_INTERSTITIAL_ZONE_ID;
 					if (Application.platform == RuntimePlatform.Android && adType.Contains(DradevexMediationLayerConstants.TYPE_BANNER) )
 					{
-						DradevexAdSDK.LoadAd(dradevexBannerZone,1);
+						DradevexAdSDK.LoadAd(dradevexBannerZone,DradevexMediationLayerConstants.MOBUSIADS_ANDROID_BANNER_POSITON);
 						return true;
 					}
 					else if (Application.platform == RuntimePlatform.Android && adType.Contains(DradevexMediationLayerConstants.TYPE_INTERSTITIAL) )
